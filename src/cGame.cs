@@ -479,7 +479,7 @@ public class cGame : MonoBehaviour
         }
         m_preHealth = m_baseHealth.hitPoints;
 
-        if (m_mission.m_type == cMission.eMissionType.eWAVE)
+        if (m_mission.m_type == cMission.eMissionType.eWAVES)
         {
             // m_currentWave is counted from 1 after the first spawn, so once it reaches the total
             // the display shows the final wave.
@@ -600,7 +600,7 @@ public class cGame : MonoBehaviour
         {
             // A wave mission is won only after spawning has gone past the last wave and the field
             // is back at the threshold.
-            if (m_currentWave > m_mission.getNumWaves() && m_mission.m_type == cMission.eMissionType.eWAVE)
+            if (m_currentWave > m_mission.getNumWaves() && m_mission.m_type == cMission.eMissionType.eWAVES)
             {
                 gameEvent = 1;
             }
