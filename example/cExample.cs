@@ -160,7 +160,7 @@ public static class cExample {
 	/// <summary>
 	/// The live monsters of the registry, which holds the towers' soldiers too.
 	/// </summary>
-	static List<AI> monsters(NPCRegistry npcs) {
+	public static List<AI> monsters(NPCRegistry npcs) {
 		return npcs.Npcs.Where(ai => ai.name.EndsWith("(Clone)")).ToList();
 	}
 

@@ -47,7 +47,7 @@ public class cGameTests {
 	}
 
 	internal static List<AI> monsters() {
-		return Object.FindObjectOfType<NPCRegistry>(true).Npcs.Where(ai => ai.name.EndsWith("(Clone)")).ToList();
+		return cExample.monsters(Object.FindObjectOfType<NPCRegistry>(true));
 	}
 
 	static StringWriter console() {
