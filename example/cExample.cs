@@ -12,6 +12,7 @@ public static class cExample {
 
 	public const float m_frameLength = 1f / 30;
 	static string [] m_windows = { "MainMenu", "win_Shop", "PopUp", "win_Levels", "win_LOGO", "win_Game", "win_Mission", "win_Completed", "win_Failed", "win_Pause" };
+	static string [] m_menuButtons = { "butt_Start", "butt_MFG", "butt_Exit" };
 	static string [] m_spawns = { "n_Van", "n_PitLeft", "n_PitRight", "m_HouseCentral", "f_HillLeft", "f_HillRight", "f_TruckOnHill", "f_TruckOnHill2" };
 	static string [] m_monsters = { "ZombieMale1", "ZombieFat1", "ZombieFemale1", "Zombie1", "Mutant1", "Mutant2", "Dog1", "Soldier1" };
 
@@ -183,7 +184,7 @@ public static class cExample {
 		foreach(string w in m_windows) {
 			make(w, ui);
 		}
-		foreach(string b in new[] { "butt_Start", "butt_MFG", "butt_Exit" }) {
+		foreach(string b in m_menuButtons) {
 			make(b, ui.Find("MainMenu"));
 		}
 		Transform win = ui.Find("win_Game");
@@ -224,7 +225,7 @@ public static class cExample {
 		logic.AddComponent<cMainMenu>();
 		string [] handlers = { "onStartGame", "onMFG", "onExit" };
 		for(int i = 0; i < handlers.Length; i++) {
-			cButton button = menu.Find(new[] { "butt_Start", "butt_MFG", "butt_Exit" }[i]).gameObject.AddComponent<cButton>();
+			cButton button = menu.Find(m_menuButtons[i]).gameObject.AddComponent<cButton>();
 			button.m_target = logic;
 			button.m_functionName = handlers[i];
 		}
