@@ -288,8 +288,8 @@ public class cGame : MonoBehaviour
         m_lastTargetIndex = 0;
         m_currentWave = 0;
         m_missionTime = 0;
-        // With towers their two soldiers stay in the registry, so a wave starts when two are left;
-        // without them all must be gone.
+        // With towers two monsters may still be alive when the next wave starts; without them all
+        // must be gone.
         m_numMobsLeftToStartWave = 2;
 
         //turn off consumable upgrades
