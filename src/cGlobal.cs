@@ -177,7 +177,7 @@ public class cGlobal {
 	}
 
 	private static void initBaseUpgrades() {
-		m_armorUpgrade = new cArmorUpgrade[3];
+		m_armorUpgrade = new cArmorUpgrade[2];
 		m_armorUpgrade[0] = new cArmorUpgrade();
 		m_armorUpgrade[0].m_name = "ДАЕТСЯ СРАЗУ С НАЧАЛА ИГРЫ!";
 		m_armorUpgrade[0].m_desc = "Укрепляет баррикады стальными листами повышая прочность на 250 единиц.";
@@ -223,7 +223,7 @@ public class cGlobal {
 
 	/// <summary>
 	/// ulvl is the level already owned, so this returns the price of the next level, ulvl+1. For
-	/// weapons, ulvl+1 must be at most 1. An id outside 0 to 7 returns 0.
+	/// weapons and armor, ulvl+1 must be at most 1. An id outside 0 to 7 returns 0.
 	/// </summary>
 	public static int getUpgradePrice(int id, int ulvl) {
 		int price = 0;

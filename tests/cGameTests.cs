@@ -323,5 +323,7 @@ public class cGameTests {
 		Assert.Equal(8000, cGlobal.getUpgradePrice((int)cGlobal.eUPGRADES.Barrels, -1));
 		Assert.Equal(0, cGlobal.getUpgradePrice(8, 0));
 		Assert.Equal((100, 200), (cGlobal.getMaxArmor(0), cGlobal.getMaxArmor(1)));
+		// every armor level the table holds has its data, so the last one a shop reads has a price
+		Assert.DoesNotContain(null, cGlobal.m_armorUpgrade);
 	}
 }
