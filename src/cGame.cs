@@ -171,28 +171,28 @@ public class cGame : MonoBehaviour
 
         // Wires the panel buttons to this object's handlers by name through SendMessage.
         Transform transButton = m_winMissionStart.transform.FindChild("butt_Continue");
-        cButton but = transButton.gameObject.AddComponent<cButton>() as cButton;
+        cButton but = transButton.gameObject.AddComponent<cButton>();
         but.m_functionName = "onStartMission";
         but.m_target = gameObject;
 
         transButton = m_winMissionDone.transform.FindChild("butt_Continue");
-        but = transButton.gameObject.AddComponent<cButton>() as cButton;
+        but = transButton.gameObject.AddComponent<cButton>();
         but.m_functionName = "onMissionDone";
         but.m_target = gameObject;
 
         // Both the win and the fail Continue buttons lead to the shop.
         transButton = m_winMissionFail.transform.FindChild("butt_Continue");
-        but = transButton.gameObject.AddComponent<cButton>() as cButton;
+        but = transButton.gameObject.AddComponent<cButton>();
         but.m_functionName = "onMissionDone";
         but.m_target = gameObject;
 
         transButton = m_winPause.transform.FindChild("butt_Continue");
-        but = transButton.gameObject.AddComponent<cButton>() as cButton;
+        but = transButton.gameObject.AddComponent<cButton>();
         but.m_functionName = "onResume";
         but.m_target = gameObject;
 
         transButton = m_winPause.transform.FindChild("butt_MainMenu");
-        but = transButton.gameObject.AddComponent<cButton>() as cButton;
+        but = transButton.gameObject.AddComponent<cButton>();
         but.m_functionName = "onMainMenu";
         but.m_target = gameObject;
 
@@ -468,7 +468,7 @@ public class cGame : MonoBehaviour
         int health = (int)m_baseHealth.hitPoints;
         int armor = cGlobal.getMaxArmor(m_profile.m_upgrades[4]);
         m_healthLabel.text = health + " / " + armor;
-        m_healthSlider.sliderValue = (float)health / (float)armor;
+        m_healthSlider.sliderValue = (float)health / armor;
 
         // A drop since the last frame plays the hit sound and the pain effect.
         if (m_preHealth > m_baseHealth.hitPoints)
