@@ -143,7 +143,7 @@ public class cGame : MonoBehaviour
         m_winGameUI = GameObject.Find("win_Game");
 
         //init health
-		int rangArmor = cGlobal.getMaxArmor(m_profile.m_upgrades[4]);
+		int rangArmor = cGlobal.getMaxArmor(m_profile.m_upgrades[(int)cGlobal.eUPGRADES.Armor]);
         int armor = rangArmor;
         int maxHealth = armor;
         m_baseHealth.hitPoints = maxHealth;
@@ -295,17 +295,16 @@ public class cGame : MonoBehaviour
         //turn off consumable upgrades
         m_baseProjector = GameObject.Find("BaseProjector");
         m_baseBarrels = GameObject.Find("BaseBarrels");
-        // Slots 5, 6 and 7 are the projector, towers and barrels; -1 means not bought, so the item
-        // is hidden.
-        if (m_profile.m_upgrades[5] == -1)
+        // The projector is the spotlights upgrade; -1 means not bought, so the item is hidden.
+        if (m_profile.m_upgrades[(int)cGlobal.eUPGRADES.Spotlights] == -1)
         {
             m_baseProjector.SetActive(false);
         }
-        if (m_profile.m_upgrades[7] == -1)
+        if (m_profile.m_upgrades[(int)cGlobal.eUPGRADES.Barrels] == -1)
         {
             m_baseBarrels.SetActive(false);
         }
-        if (m_profile.m_upgrades[6] == -1)
+        if (m_profile.m_upgrades[(int)cGlobal.eUPGRADES.Towers] == -1)
         {
             m_baseTowers.SetActive(false);
             m_numMobsLeftToStartWave = 0;
@@ -466,7 +465,7 @@ public class cGame : MonoBehaviour
         //update HUD
         m_cashLabel.text = "$" + (m_profile.cash + cGlobal.m_rewardForMonstersOnLevel); 
         int health = (int)m_baseHealth.hitPoints;
-        int armor = cGlobal.getMaxArmor(m_profile.m_upgrades[4]);
+        int armor = cGlobal.getMaxArmor(m_profile.m_upgrades[(int)cGlobal.eUPGRADES.Armor]);
         m_healthLabel.text = health + " / " + armor;
         m_healthSlider.sliderValue = (float)health / armor;
 
@@ -513,21 +512,21 @@ public class cGame : MonoBehaviour
 
         // Each weapon hint shows once per profile after 1.5 seconds, and flags are set at once; at
         // most one branch runs per frame.
-        if ((m_profile.m_upgrades[1] >= 0) && (m_profile.m_isAlreadyUsedShotgun == 0)
+        if ((m_profile.m_upgrades[(int)cGlobal.eUPGRADES.Shotgun] >= 0) && (m_profile.m_isAlreadyUsedShotgun == 0)
             && (m_missionTime > 1.5f))
         {
             m_isShowHelpMessage = true;
             m_helpMessage.text = "Press button [2] to switch to the Shotgun.";
             m_profile.m_isAlreadyUsedShotgun = 1;
         }
-        else if ((m_profile.m_upgrades[2] >= 0) && (m_profile.m_isAlreadyUsedAssault == 0)
+        else if ((m_profile.m_upgrades[(int)cGlobal.eUPGRADES.AssaultRifle] >= 0) && (m_profile.m_isAlreadyUsedAssault == 0)
             && (m_missionTime > 1.5f))
         {
             m_isShowHelpMessage = true;
             m_helpMessage.text = "Press button [3] to switch to the Assault Rifle.";
             m_profile.m_isAlreadyUsedAssault = 1;
         }
-        else if ((m_profile.m_upgrades[3] >= 0) && (m_profile.m_isAlreadyUsedRifle == 0)
+        else if ((m_profile.m_upgrades[(int)cGlobal.eUPGRADES.Rifle] >= 0) && (m_profile.m_isAlreadyUsedRifle == 0)
             && (m_missionTime > 1.5f))
         {
             m_isShowHelpMessage = true;

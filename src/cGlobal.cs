@@ -228,8 +228,7 @@ public class cGlobal {
 	public static int getUpgradePrice(int id, int ulvl) {
 		int price = 0;
 
-		// Ids 0 to 3 are the weapon values of eUPGRADES.
-		if(id >= 0 && id <= 3) { // weapons
+		if(id >= (int)eUPGRADES.Pistol && id <= (int)eUPGRADES.Rifle) { // weapons
 			price = m_weaponUpgrades[id, ulvl+1].m_price;
 		} else if(id == (int)eUPGRADES.Armor) {
 			price = m_armorUpgrade[ulvl+1].m_price;
