@@ -143,10 +143,8 @@ public class cGame : MonoBehaviour
         m_winGameUI = GameObject.Find("win_Game");
 
         //init health
-		int rangArmor = cGlobal.getMaxArmor(m_profile.m_upgrades[(int)cGlobal.eUPGRADES.Armor]);
-        int armor = rangArmor;
-        int maxHealth = armor;
-        m_baseHealth.hitPoints = maxHealth;
+		int armor = cGlobal.getMaxArmor(m_profile.m_upgrades[(int)cGlobal.eUPGRADES.Armor]);
+        m_baseHealth.hitPoints = armor;
 
         // Starting value for the per-frame damage check, so no hit sound plays on the first frame.
         m_preHealth = m_baseHealth.hitPoints;
@@ -161,8 +159,8 @@ public class cGame : MonoBehaviour
         m_isShowHelpMessage = false;
 
         m_cashLabel.text = "$" + m_profile.cash ;
-		m_healthLabel.text = armor.ToString() + " / " + rangArmor;
-        m_healthSlider.sliderValue = (float)armor / (float)rangArmor;
+		m_healthLabel.text = armor.ToString() + " / " + armor;
+        m_healthSlider.sliderValue = 1;
 
         m_winMissionStart = GameObject.Find("win_Mission");
         m_winMissionDone = GameObject.Find("win_Completed");
